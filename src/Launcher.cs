@@ -74,8 +74,8 @@ class Splash : Form
         this.Size = new Size(320, 120);
         // On a 1920-wide area: (1920 - 320) / 2 = 800.
         Location = new Point(
-            (Screen.PrimaryScreen.WorkingArea.Width - 320) / 2,
-            (Screen.PrimaryScreen.WorkingArea.Height - 120) / 2);
+            (Screen.PrimaryScreen.WorkingArea.Width - Width) / 2,
+            (Screen.PrimaryScreen.WorkingArea.Height - Height) / 2);
         this.BackColor = Color.FromArgb(13, 17, 23);
         this.ShowInTaskbar = false;
         this.TopMost = true;
