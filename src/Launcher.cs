@@ -28,8 +28,7 @@ static class Launcher
                 // every later start.
                 if (Directory.Exists(appDir)) Directory.Delete(appDir, true);
                 Directory.CreateDirectory(appDir);
-                var asm = typeof(Launcher).Assembly;
-                using (var stream = asm.GetManifestResourceStream("payload"))
+                using (var stream = typeof(Launcher).Assembly.GetManifestResourceStream("payload"))
                 using (var zip = new ZipArchive(stream, ZipArchiveMode.Read))
                     zip.ExtractToDirectory(appDir);
             }
